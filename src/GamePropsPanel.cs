@@ -240,6 +240,12 @@ public class GamePropsPanel : MonoBehaviour {
 		UpdatePropsStatus ();
 	}
 	
+	// The count of a prop, as its record keeps it
+	public int GetPropCount(int propType) {
+		int[] counts = { prop1Count, prop2Count, prop3Count, prop4Count, prop5Count };
+		return counts[propType - 1];
+	}
+
 	// Reset the pressed status of the three clear props
 	public void ResetPropsButton() {
 		prop1Pressed = false;

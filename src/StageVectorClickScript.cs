@@ -88,8 +88,6 @@ public class StageVectorClickScript : MonoBehaviour {
         _locked = lk;
         _stars = st;
 
-		// The label alpha is never restored to visible here, so a node that unlocks keeps its
-		// number hidden until Start runs again.
 		if(_locked)
 		{
 			_sprite.spriteName = "StageVectorStageOff";
@@ -100,6 +98,7 @@ public class StageVectorClickScript : MonoBehaviour {
 			_stars = StageManager.StageStars(_stage);
 			
 			_sprite.spriteName = "StageVectorStageOn";
+			_label.alpha = 1f;
 			switch(_stars)
 			{
 			case 1:
