@@ -210,6 +210,7 @@ public class GamePropsPanel : MonoBehaviour {
 
 	// Add prop
 	public void AddProp(int propType, int amt) {
+		ReadRecords ();
 		switch (propType) {
 		case 1:
 			prop1Count += amt;
@@ -240,8 +241,9 @@ public class GamePropsPanel : MonoBehaviour {
 		UpdatePropsStatus ();
 	}
 	
-	// The count of a prop, as its record keeps it
+	// The count of a prop, as its record keeps it, also before Start has read the records
 	public int GetPropCount(int propType) {
+		ReadRecords ();
 		int[] counts = { prop1Count, prop2Count, prop3Count, prop4Count, prop5Count };
 		return counts[propType - 1];
 	}
