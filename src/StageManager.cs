@@ -39,11 +39,13 @@ public class StageManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saving a stage's score marks it passed, so HighestStage follows.
+	/// Saving a stage's score marks it passed, so HighestStage follows; a lower score than the
+	/// stage's best is not kept.
 	/// </summary>
 	public static void SetStageScore(int stage, int score)
 	{
-		PlayerPrefs.SetInt(STAGE_SCORE_RECORD + stage, score);
+		if (score > StageScore(stage))
+			PlayerPrefs.SetInt(STAGE_SCORE_RECORD + stage, score);
 		if (stage > HighestStage)
 			PlayerPrefs.SetInt(HIGHEST_STAGE_RECORD, stage);
 		PlayerPrefs.Save();
@@ -54,9 +56,13 @@ public class StageManager : MonoBehaviour {
 		return PlayerPrefs.GetInt(STAGE_STARS_RECORD + stage, 0);
 	}
 
+	/// <summary>
+	/// Keeps the stage's best rating, so stars earned once are not paid again.
+	/// </summary>
 	public static void SetStageStars(int stage, int stars)
 	{
-		PlayerPrefs.SetInt(STAGE_STARS_RECORD + stage, stars);
+		if (stars > StageStars(stage))
+			PlayerPrefs.SetInt(STAGE_STARS_RECORD + stage, stars);
 		PlayerPrefs.Save();
 	}
 
