@@ -751,7 +751,7 @@ public class ParseConnection : MonoBehaviour
 		Debug.Log("ParseConnection  RetrieveRecordById   enter");
 		if(!_checkFBIDExistFlag)
 		{
-            _checkOperation = CHECK_OPERATION_UPLOAD;
+            _checkOperation = CHECK_OPERATION_RETRIEVE;
             CheckIfUserIdRecordExist();
 			
 			return;
