@@ -12,6 +12,9 @@ public class DailyBonusManager : MonoBehaviour {
 		CLAIMABLE
 	}
 
+	private const string DAILY_BONUS_DAY_RECORD = "DailyBonusDayRecord";
+	private const string DAILY_BONUS_TIME_RECORD = "DailyBonusTimeRecord";
+
 	private static DailyBonusManager _instance;
 
 	void Start () {
@@ -23,17 +26,47 @@ public class DailyBonusManager : MonoBehaviour {
 		return _instance;
 	}
 
+	/// <summary>
+	/// True when the last claim was made on today's calendar date.
+	/// </summary>
+	private bool ClaimedToday()
+	{
+		string claimTime = PlayerPrefs.GetString(DAILY_BONUS_TIME_RECORD, string.Empty);
+		return !claimTime.Equals(string.Empty) && System.DateTime.Parse(claimTime).Date == System.DateTime.Now.Date;
+	}
+
 	public BONUS_STATUS GetBonusItemStatus(int day)
 	{
+		int lastDay = PlayerPrefs.GetInt(DAILY_BONUS_DAY_RECORD, 0);
+		// Once day 7 is claimed, the next calendar day starts the cycle again at day 1.
+		if (lastDay == 7 && !ClaimedToday())
+			lastDay = 0;
+		if (day <= lastDay)
+			return BONUS_STATUS.CLAIMED;
+		if (day == lastDay + 1 && !ClaimedToday())
+			return BONUS_STATUS.CLAIMABLE;
 		return BONUS_STATUS.UNAVAILABLE;
 	}
 
 	public bool HaveBonusItemCanCheck()
 	{
-		return false;
+		return !ClaimedToday();
 	}
 
+	/// <summary>
+	/// Claims the day if it is the claimable one: pays 100 coins a day number, flashes the reward
+	/// and redraws the tile.
+	/// </summary>
 	public void NotifyBonusItemClicked(int day, JMDailyBonusItemScript item)
 	{
+		Debug.Log("DailyBonusManager  NotifyBonusItemClicked  enter " + day);
+		if (GetBonusItemStatus(day) != BONUS_STATUS.CLAIMABLE)
+			return;
+		PlayerPrefs.SetInt(DAILY_BONUS_DAY_RECORD, day);
+		PlayerPrefs.SetString(DAILY_BONUS_TIME_RECORD, System.DateTime.Now.ToString());
+		PlayerPrefs.Save();
+		UserManager.GetInstance().AddCorns(100 * day);
+		MessageWindow.GetInstance().ShowBonusFlashWindow(1, 100 * day, false);
+		item.UpdateStatus();
 	}
 }
