@@ -5,10 +5,13 @@ using UnityEngine;
 /// </summary>
 public class RoadBlockManager : MonoBehaviour {
 
+	private const string ROAD_BLOCK_RECORD = "RoadBlockRecord";
+
 	private static RoadBlockManager _instance;
 
 	void Start () {
 		_instance = this;
+		HideOpenedBlocks();
 	}
 
 	public static RoadBlockManager GetInstance()
@@ -18,5 +21,22 @@ public class RoadBlockManager : MonoBehaviour {
 
 	public void NotifyBlockItemUnlockButtonClicked(int i)
 	{
+		Debug.Log("RoadBlockManager  NotifyBlockItemUnlockButtonClicked  enter " + i);
+		PlayerPrefs.SetInt(ROAD_BLOCK_RECORD + i, 1);
+		PlayerPrefs.Save();
+		HideOpenedBlocks();
+	}
+
+	/// <summary>
+	/// The road blocks are this object's children, each carrying a RoadBlockItemClick with its index.
+	/// </summary>
+	private void HideOpenedBlocks()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			RoadBlockItemClick block = transform.GetChild(i).GetComponent(typeof(RoadBlockItemClick)) as RoadBlockItemClick;
+			if (block != null && PlayerPrefs.GetInt(ROAD_BLOCK_RECORD + block._blockIndex, 0) == 1)
+				block.gameObject.active = false;
+		}
 	}
 }
