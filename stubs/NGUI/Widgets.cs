@@ -47,3 +47,15 @@ public class UIGrid : MonoBehaviour
 public class UICamera : MonoBehaviour
 {
 }
+
+/// <summary>Sends functionName to target (its own object when unset) when clicked.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
+	}
+}

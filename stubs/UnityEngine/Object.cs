@@ -22,6 +22,9 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			GameObject copy = source.CloneTree(null);
 			copy.name = source.name + "(Clone)";
+			// A prefab waits inactive in the scene (in the engine it is an asset outside it); its
+			// copy comes out active.
+			copy.active = true;
 			copy.AwakeTree();
 			if (original is GameObject)
 				return copy;
