@@ -22,7 +22,7 @@ FireLogo: FireLogo logoDotPrefab=LogoDot
 -LogoDot: DotMoveTo ParticleEmitter minEmission=20 maxEmission=30";
 
 	const string Main = @"
-Managers: UserManager StageManager LifeManager MusicManager DailyBonusManager RoadBlockManager IAPConnection MyParseInitializeBehaviour ParseConnection ShareManager UserRewardManager UserProfileImageManager AdBannerManager TrainingManager PureMVCMain FacebookURLReceiver
+Managers: UserManager StageManager LifeManager MusicManager DailyBonusManager IAPConnection MyParseInitializeBehaviour ParseConnection ShareManager UserRewardManager UserProfileImageManager AdBannerManager TrainingManager PureMVCMain FacebookURLReceiver
 Main Camera
 UI2DRoot: MyUIRoot
  Camera: Camera UICamera
@@ -62,8 +62,8 @@ UI2DRoot: MyUIRoot
        stageLabel: UILabel
        stageBg: UISprite
        3*star#: UISprite
-    3*roadBlock#: UISprite
-     RoadBlockItemClick: UISprite RoadBlockItemClick _blockIndex=#
+    RoadBlockManager: RoadBlockManager
+     3*roadBlock#: UISprite RoadBlockItemClick _blockIndex=#
     FacebookPlayer: FacebookPlayer
      _playerObj
       _playerName: UILabel
@@ -121,6 +121,7 @@ UI2DRoot: MyUIRoot
     Sprite (facebookIcon): UISprite
    InviteButton: UISprite InviteButton
    InviteRewardButton: UISprite InviteRewardButton
+   itemsRoot: UIGrid
  _gameView: GameView
   topBanner: GameTopBannerView
   bottomBanner: GameBottomBannerView
@@ -236,11 +237,17 @@ UI2DRoot: MyUIRoot
 -_coinsRewardPrefab: UISprite JMRewardCoinsBullet
 -starParticlePrefab: ParticleEmitter CFX_Demo_RandomDir
 -stageUnlockParticlePrefab: ParticleEmitter
--friendScoreItemPrefab: UISprite FriendScoreItemScript
+-scoreItemPrefab: UISprite FriendScoreItemScript
+ nameLabel: UILabel
+ stageLabel: UILabel
+ iconObj
+  friendIcon: UITexture
+-inviteItemPrefab: UISprite FriendScoreItemScript noScore=true
+ nameLabel: UILabel
  inviteButton: UISprite
  iconObj
   friendIcon: UITexture
--friendIconItemPrefab: FriendIconItemScript
+-friendIconPrefab: FriendIconItemScript
  Texture: UITexture
 -propBulletPrefab: UISprite RotateMyself PropBulletScript speed=360
 -pumpkinBulletPrefab: UISprite PumpkinBulletScript";

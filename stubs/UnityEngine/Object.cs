@@ -147,11 +147,19 @@ namespace UnityEngine
 			Debug.Log(message);
 		}
 
+		/// <summary>Runs a message of the loop; as in the engine, an exception is logged and the frame goes on.</summary>
 		internal void Call(string methodName)
 		{
 			MethodInfo m = GameObject.FindMethod(GetType(), methodName, 0);
-			if (m != null)
-				m.Invoke(this, null);
+			try
+			{
+				if (m != null)
+					m.Invoke(this, null);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogError("error: " + GetType().Name + "." + methodName + ": " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+			}
 		}
 	}
 
