@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, spring, easeInOutQuad, easeOutQuad, easeInQuad, easeOutBounce, easeInOutSine, punch }
+	public enum EaseType { spring }
 
 	private string _kind;
 	private Hashtable _args;
