@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -121,20 +119,7 @@ public class AdTests : TestScene, IDisposable
 	[InlineData(500, "US", 0, 0)]
 	public void CountryCheckStoresTheAdMobFlag(int status, string country, int before, int after)
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-		probe.Stop();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add(url);
-		server.Start();
-		server.GetContextAsync().ContinueWith(t =>
-		{
-			byte[] body = Encoding.UTF8.GetBytes("127.0.0.1<br>" + country);
-			t.Result.Response.StatusCode = status;
-			t.Result.Response.OutputStream.Write(body, 0, body.Length);
-			t.Result.Response.Close();
-		});
+		string url = Serve(status, Encoding.UTF8.GetBytes("127.0.0.1<br>" + country));
 		Environment.SetEnvironmentVariable("WWW_HOST_MAP", "api.wipmania.com=" + url);
 		PlayerPrefs.SetInt("AdFlag", before);
 
@@ -144,7 +129,6 @@ public class AdTests : TestScene, IDisposable
 			Thread.Sleep(10);
 			Engine.Frame();
 		}
-		server.Close();
 
 		Assert.Equal(after, PlayerPrefs.GetInt("AdFlag"));
 	}

@@ -1,11 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
-using System.Threading.Tasks;
 using Parse;
 using UnityEngine;
 using Xunit;
@@ -25,14 +22,7 @@ public class FacebookCloudSaveTests : TestScene
 	public void LoginPaysOnceAndShowsFriendsPicturesInvitesAndRequests()
 	{
 		byte[] png = new Texture2D(3, 2).EncodeToPNG();
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		HttpListener http = new HttpListener();
-		http.Prefixes.Add(url);
-		http.Start();
-		Task.Run(() => { while (true) { HttpListenerContext c = http.GetContext(); c.Response.OutputStream.Write(png); c.Response.Close(); } });
+		string url = Serve(200, png);
 		string[] keys = { "WWW_HOST_MAP", "FB_USER", "FB_FRIENDS" };
 		string[] old = { Env(keys[0], "graph.facebook.com=" + url), Env(keys[1], "f1:Ann"), Env(keys[2], "f2:Bob,f3:Cid") };
 		try
@@ -100,7 +90,6 @@ public class FacebookCloudSaveTests : TestScene
 		{
 			for (int i = 0; i < 3; i++)
 				Env(keys[i], old[i]);
-			http.Stop();
 		}
 	}
 

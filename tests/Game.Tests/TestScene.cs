@@ -1,4 +1,7 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +29,20 @@ public abstract class TestScene : IDisposable
 	{
 		GameObject go = Node(name, parent);
 		return (T)go.AddComponent(typeof(T));
+	}
+
+	/// <summary>Answers every request on a free local port with status and body; returns its URL.</summary>
+	protected static string Serve(int status, byte[] body)
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		HttpListener http = new HttpListener();
+		http.Prefixes.Add(url);
+		http.Start();
+		new Thread(() => { while (true) { HttpListenerContext c = http.GetContext(); c.Response.StatusCode = status; c.Response.OutputStream.Write(body); c.Response.Close(); } }) { IsBackground = true }.Start();
+		return url;
 	}
 
 	protected static GameObject Node(string name, GameObject parent = null)
