@@ -45,13 +45,11 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			Input.touches.Clear();
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			if (pendingLevel >= 0)
 			{
 				int level = pendingLevel;
 				pendingLevel = -1;
 				Clear();
-				Application.loadedLevel = level;
 				if (sceneBuilder != null)
 					sceneBuilder(level);
 			}
@@ -121,7 +119,6 @@ namespace UnityEngine
 		/// <summary>A fixed frame time of 1/60 s.</summary>
 		public static float deltaTime = 1f / 60f;
 		public static float time;
-		public static int frameCount;
 	}
 
 	public static class Screen
@@ -159,8 +156,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static int loadedLevel;
-
 		/// <summary>Loads the level at the end of the frame through Engine.sceneBuilder.</summary>
 		public static void LoadLevel(int level)
 		{
@@ -187,11 +182,6 @@ namespace UnityEngine
 		}
 
 		public static void LogError(object message)
-		{
-			Console.WriteLine(message);
-		}
-
-		public static void LogWarning(object message)
 		{
 			Console.WriteLine(message);
 		}

@@ -10,12 +10,7 @@ namespace UnityEngine
 			this.x = x; this.y = y; this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0f)
-		{
-		}
-
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
-		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public float magnitude { get { return (float)System.Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -57,8 +52,6 @@ namespace UnityEngine
 	{
 		private Vector3 _euler;
 
-		public static Quaternion identity { get { return new Quaternion(); } }
-
 		public Vector3 eulerAngles
 		{
 			get { return _euler; }
@@ -87,8 +80,6 @@ namespace UnityEngine
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{

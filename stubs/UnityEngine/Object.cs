@@ -31,15 +31,6 @@ namespace UnityEngine
 			return copy.GetComponent(original.GetType());
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = (copy as GameObject ?? ((Component)copy).gameObject).transform;
-			t.position = position;
-			t.localRotation = rotation;
-			return copy;
-		}
-
 		/// <summary>Destroys at the end of the frame, as the engine does.</summary>
 		public static void Destroy(Object obj)
 		{
@@ -135,11 +126,6 @@ namespace UnityEngine
 		{
 			MethodInfo m = GameObject.FindMethod(GetType(), methodName, 0);
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-
-		public void StopAllCoroutines()
-		{
-			coroutines.Clear();
 		}
 
 		public static void print(object message)

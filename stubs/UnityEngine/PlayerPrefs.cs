@@ -36,11 +36,6 @@ namespace UnityEngine
 			_values[key] = value;
 		}
 
-		public static bool HasKey(string key)
-		{
-			return _values.ContainsKey(key);
-		}
-
 		public static void DeleteAll()
 		{
 			_values.Clear();

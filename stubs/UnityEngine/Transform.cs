@@ -43,22 +43,10 @@ namespace UnityEngine
 			set { _euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get { return eulerAngles; }
-			set { eulerAngles = value; }
-		}
-
 		public Quaternion localRotation
 		{
 			get { return Quaternion.Euler(_euler.x, _euler.y, _euler.z); }
 			set { eulerAngles = value.eulerAngles; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return localRotation; }
-			set { localRotation = value; }
 		}
 
 		public void Rotate(Vector3 axis, float angle)
@@ -66,19 +54,9 @@ namespace UnityEngine
 			eulerAngles = _euler + axis * angle;
 		}
 
-		public void Rotate(float x, float y, float z)
-		{
-			eulerAngles = _euler + new Vector3(x, y, z);
-		}
-
 		public void Translate(float x, float y, float z)
 		{
 			localPosition = localPosition + new Vector3(x, y, z);
-		}
-
-		public void Translate(Vector3 v)
-		{
-			localPosition = localPosition + v;
 		}
 
 		/// <summary>The direct child with this name, or null.</summary>
@@ -88,11 +66,6 @@ namespace UnityEngine
 				if (t.name == name && !t.destroyed)
 					return t;
 			return null;
-		}
-
-		public Transform Find(string name)
-		{
-			return FindChild(name);
 		}
 
 		private static float Wrap(float a)
