@@ -87,7 +87,7 @@ UI2DRoot: MyUIRoot
    _stageScoreLabel: UILabel
    _highScoreLabel: UILabel
    _newRecordSprite: UISprite
-   _nextStageButton: UISprite
+   _nextStageButton: UISprite NextStageButton
    _nextStageButtonText: UISprite
    _newRecordLabel: UILabel
    _rewardLabel: UILabel

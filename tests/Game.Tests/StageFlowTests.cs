@@ -46,7 +46,7 @@ public class StageFlowTests : TestScene
 		prefabs.active = false;
 		Add<FacebookLeaderboardPannel>("leaderboard");
 		ui = Wire(Add<UIManager>("UIManager"));
-		foreach (System.Type t in new[] { typeof(MusicManager), typeof(UserManager), typeof(StageManager), typeof(LifeManager), typeof(ParseConnection) })
+		foreach (System.Type t in new[] { typeof(MusicManager), typeof(UserManager), typeof(StageManager), typeof(LifeManager), typeof(ParseConnection), typeof(DailyBonusManager) })
 			Node(t.Name).AddComponent(t);
 		Add<GameEngine>("GameEngine").starScaleInPrefab = Add<StarScaleInEffect>("star", prefabs).gameObject;
 		grid = Add<StageTopGridScript>("grid");
@@ -71,12 +71,14 @@ public class StageFlowTests : TestScene
 		Wire(Add<MyUIRoot>("root"));
 		pass = Add<StagePassPanel>("pass");
 		pass._coinsRewardPrefab = Add<JMRewardCoinsBullet>("coin", prefabs).gameObject;
-		Wire(pass);
+		Wire(pass)._nextStageButton.gameObject.AddComponent<NextStageButton>();
+		Wire(Add<PlayGameButton>("play"));
 		main = Add<MainView>("main");
 		main.stagePassPanelObj = pass.gameObject;
 		Wire(main).stagePanelObj.active = false;
 		Wire(Add<FacebookPlayer>("player"));
 		Wire(Add<LimitTimeProductManager>("offer"));
+		Wire(Add<SpinManager>("spin"));
 		msg = Wire(Add<MessageWindow>("messages"));
 		msg.boostUnlockWindow.active = false;
 		Engine.Frame();
@@ -195,25 +197,37 @@ public class StageFlowTests : TestScene
 	[Theory]
 	[InlineData(2, true)]
 	[InlineData(9, false)]
-	public void TheTweenToTheNextStageUnlocksItAndUploadsTheRecord(int passed, bool boosterUnlocks)
+	public void TheNextStageButtonMovesOnUnlocksTheNextStageAndUploadsTheRecord(int passed, bool boosterUnlocks)
 	{
-		StageManager.SetStageScore(passed, 100);
+		StageManager.SetStageScore(passed - 1, 100);
+		StageManager.SetStageLocked(passed, false);
 		Build();
-		ui.TweenToNextStageFlag = true;
+		UserManager.GetInstance().Stage = passed;
+		StageManager.GetInstance().ReInitStageData(passed);
+		GameView.GetInstance().Score = 100;
+		GameTopBannerView.GetInstance().StageStars = 1;
+		pass.gameObject.active = true;
 		// Parse's continuations run in the frame that asks, not on a pool thread, so no frame races them.
 		Task.Factory.StartNew(() => {
-			FacebookPlayer.GetInstance().GotoStage(passed + 1);
-			Engine.Frames(170);
+			pass.PanelPreload();
+			ui.ShowView(UIManager.VIEW_MAIN);
+			Engine.Frames(200);
+			Assert.True(StageManager.StageLocked(passed + 1));
+			Assert.True(pass._nextStageButton.gameObject.active);
+			pass._nextStageButton.SendMessage("OnClick");
+			Engine.Frames(300);
 		}, CancellationToken.None, TaskCreationOptions.None, new Inline()).Wait();
 
+		Assert.False(pass.gameObject.active);
 		Assert.False(StageManager.StageLocked(passed + 1));
 		Assert.Equal("StageVectorStageOn", Look(passed + 1, "stageBg").spriteName);
 		Assert.Equal(1f, map.GetStageObject(passed + 1).transform.FindChild("stageLabel").GetComponent<UILabel>().alpha);
+		Assert.Equal(map.GetStagePosition(passed + 1).x - FacebookPlayer.X_OFFSET_AMT, FacebookPlayer.GetInstance()._playerObj.transform.localPosition.x, 3);
 		Assert.Equal(!boosterUnlocks, LimitTimeProductManager.GetInstance().IsOfferEnable());
 		Assert.Equal(boosterUnlocks, msg.boostUnlockWindow.active);
 		Assert.Equal(boosterUnlocks, ui.TweenToNextStageFlag);
 		Assert.Equal(!boosterUnlocks, main.stagePanelObj.active);
-		Assert.Equal(boosterUnlocks ? 1 : passed + 1, UserManager.GetInstance().Stage);
+		Assert.Equal(boosterUnlocks ? passed : passed + 1, UserManager.GetInstance().Stage);
 		Assert.Equal(passed.ToString(), ParseObject.GetQuery("YummyCScoresBase").FirstAsync().Result["level"]);
 	}
 
