@@ -9,7 +9,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 
 	private const int FACEBOOK_LOGIN_REWARD_DIAMONDS = 30;
 	private const int ITEM_HEIGHT = 110;
-	private const string INVITE_MESSAGE = "Come and play with me!";
+	private const string INVITE_MESSAGE = "快来和我一起玩吧！";
 
 	/// <summary>
 	/// Rows of friends with scores (noScore off, children nameLabel and stageLabel) and invite rows
@@ -90,6 +90,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 			_friendNames[friend["id"].ToString()] = friend["name"].ToString();
 		}
 
+		ParseConnection.GetInstance().UpdateMyScoresToLocal();
 		NotifyScoresLoaded(ParseConnection.GetInstance().HaveScores());
 	}
 
@@ -99,12 +100,14 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rebuilds the rows: friends with scores by highest stage, then an invite row for each friend
-	/// without a score (every friend when the scores are not loaded).
+	/// Shows the leaderboard again (a view change hides it) and rebuilds the rows: friends with
+	/// scores by highest stage, then an invite row for each friend without a score (every friend
+	/// when the scores are not loaded).
 	/// </summary>
 	public void NotifyScoresLoaded(bool loaded)
 	{
 		Debug.Log("FacebookLeaderboardPannel  NotifyScoresLoaded  enter loaded=" + loaded);
+		gameObject.active = true;
 		foreach(FriendScoreItemScript item in _scoreItems)
 		{
 			Destroy(item.gameObject);
@@ -211,7 +214,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 			Debug.Log("FacebookLeaderboardPannel  InviteCallback  not sent error=" + result.Error);
 			return;
 		}
-		MessageWindow.GetInstance().ShowWarning("Invitation sent!");
+		MessageWindow.GetInstance().ShowWarning("邀请已发送！");
 	}
 
 	/// <summary>

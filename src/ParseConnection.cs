@@ -535,11 +535,6 @@ public class ParseConnection : MonoBehaviour
 			query.FirstAsync().ContinueWith(t => {
                 _checkFBIDExistFlag = true;
 
-                if(_checkOperation == CHECK_OPERATION_UPLOAD)
-                {
-				    _pendingUploadScoreToServer = true;   //if now i'm uploading, call parse api(ContinueWith delegate) would cause exception
-                }
-
                 if (t.IsCanceled)
                 {
                     Debug.Log("ParseConnection  CheckIfUserIdRecordExist   IsCanceled");
@@ -584,6 +579,10 @@ public class ParseConnection : MonoBehaviour
 
 			    _checkingIDFlag = false;
 
+                if(_checkOperation == CHECK_OPERATION_UPLOAD)
+                {
+				    _pendingUploadScoreToServer = true;   //if now i'm uploading, call parse api(ContinueWith delegate) would cause exception
+                }
 			});
 		}
 		catch(Exception)

@@ -56,6 +56,8 @@ public class FacebookCloudSaveTests : TestScene
 			invite.gameObject.AddComponent(typeof(JMFacebookInviteButton));
 			Engine.Frame();
 			Assert.Equal("FacebookConnectRewardButton", invite.spriteName);
+			board.HideWindow();
+			StageManager.SetStageScore(1, 300);
 			FB.AddPendingRequest("f2", "Bob", "A life for you");
 			FB.AddPendingRequest("f3", "Cid", "Help me");
 
@@ -63,11 +65,18 @@ public class FacebookCloudSaveTests : TestScene
 
 			Assert.Equal("Ann", player._playerName.text);
 			Assert.Equal(30, UserManager.GetInstance().Diamonds);
-			FriendScoreItemScript[] rows = Enumerable.Range(0, 2).Select(i => board.itemsRoot.transform.GetChild(i).GetComponent<FriendScoreItemScript>()).ToArray();
-			Assert.Equal(new[] { "f2", "f3" }, rows.Select(r => r.FacebookId));
-			Assert.True(rows[1].noScore && !rows[0].noScore);
+			FriendScoreItemScript[] rows = Enumerable.Range(0, 3).Select(i => board.itemsRoot.transform.GetChild(i).GetComponent<FriendScoreItemScript>()).ToArray();
+			Assert.Equal(new[] { "f2", "f1", "f3" }, rows.Select(r => r.FacebookId));
+			Assert.True(rows[2].noScore && !rows[0].noScore);
 			Assert.Equal("2", Child<UILabel>(rows[0], "stageLabel").text);
-			Assert.Equal("Cid", Child<UILabel>(rows[1], "nameLabel").text);
+			Assert.Equal("1", Child<UILabel>(rows[1], "stageLabel").text);
+			Assert.Equal("Cid", Child<UILabel>(rows[2], "nameLabel").text);
+			Engine.Frame();
+			Assert.True(rows.All(r => r.gameObject.activeInHierarchy));
+			rows[2].gameObject.SendMessage("OnPress", true);
+			Assert.Equal(0.4f, Child<UISprite>(rows[2], "inviteButton").color.r);
+			rows[2].gameObject.SendMessage("OnPress", false);
+			Assert.Equal(1f, Child<UISprite>(rows[2], "inviteButton").color.r);
 			Assert.Equal("Bob: A life for you", mw.friendAppRequestLabel.text);
 			Add<FriendAppRequestOKButton>("ok").gameObject.SendMessage("OnClick");
 			Assert.Equal("Cid: Help me", mw.friendAppRequestLabel.text);
@@ -77,12 +86,12 @@ public class FacebookCloudSaveTests : TestScene
 
 			Until(() => new[] { "me", "f2", "f3" }.All(UserProfileImageManager.GetInstance().IsHaveProfile));
 			Assert.Equal(3, player._playerIcon.material.mainTexture.width);
-			Assert.Equal(3, Child<UITexture>(rows[1].transform.FindChild("iconObj"), "friendIcon").material.mainTexture.width);
+			Assert.Equal(3, Child<UITexture>(rows[2].transform.FindChild("iconObj"), "friendIcon").material.mainTexture.width);
 			Assert.Equal(3, Child<UITexture>(map.transform.FindChild("friendIcon(Clone)"), "Texture").material.mainTexture.width);
 
 			invite.gameObject.SendMessage("OnClick");
 			Assert.Equal("FacebookConnectInviteButton", invite.spriteName);
-			Assert.Equal("Invitation sent!", mw.messageLabel.text);
+			Assert.Equal("邀请已发送！", mw.messageLabel.text);
 			board.NotifyLoginButtonClicked();
 			Assert.Equal(30, UserManager.GetInstance().Diamonds);
 		}
