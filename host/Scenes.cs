@@ -181,17 +181,19 @@ UI2DRoot: MyUIRoot
     7*n#: UILabel
    limitOfferTimeLabel: UILabel
    JMPurchaseLimitOfferButton: UISprite JMPurchaseLimitOfferButton
+   closeButton: UISprite UIButtonMessage target=MessageWindow functionName=CloseLimitOfferWindow
   -miikWindow
    SpinButton: UISprite SpinButton
     _priceIconSprite: UISprite
     _pointerSprite: UISprite
     _buttonLabel: UILabel
     _freeSprite: UISprite
-    _closeButtonSprite: UISprite
+   _closeButtonSprite: UISprite UIButtonMessage target=MessageWindow functionName=CloseMiikWindow
    SpinWindowTimeLabel: UILabel SpinWindowTimeLabel
   -bonusFlashWindow
    bonusFlashIcon: UISprite
    bonusFlashLabel: UILabel
+   closeButton: UISprite UIButtonMessage target=MessageWindow functionName=CloseBonusFlashWindow
   -emailWindow
    JMEmailCloseButton: UISprite JMEmailCloseButton
    JMEmailPurchaseIssueButton: UISprite JMEmailPurchaseIssueButton
@@ -199,6 +201,7 @@ UI2DRoot: MyUIRoot
    JMEmailSuggestionButton: UISprite JMEmailSuggestionButton
   -settingWindow
    JMEmailButton: UISprite JMEmailButton
+   JMAboutButton: UISprite JMAboutButton
    FacebookLoginButtonClickScript: UISprite FacebookLoginButtonClickScript
   -supportUsWindow
   -facebookMessageWindow

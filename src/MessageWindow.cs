@@ -189,12 +189,22 @@ public class MessageWindow : MonoBehaviour {
 		Open(limitOfferWindow);
 	}
 
+	public void CloseLimitOfferWindow()
+	{
+		Close(limitOfferWindow);
+	}
+
 	/// <summary>
 	/// The spin-wheel window.
 	/// </summary>
 	public void ShowMiikWindow()
 	{
 		Open(miikWindow);
+	}
+
+	public void CloseMiikWindow()
+	{
+		Close(miikWindow);
 	}
 
 	/// <summary>
@@ -206,6 +216,11 @@ public class MessageWindow : MonoBehaviour {
 		bonusFlashIcon.spriteName = icons[kind];
 		bonusFlashLabel.text = "+" + amount;
 		Open(bonusFlashWindow);
+	}
+
+	public void CloseBonusFlashWindow()
+	{
+		Close(bonusFlashWindow);
 	}
 
 	public void ShowEmailWindow()

@@ -40,6 +40,7 @@ public class StartTests : TestScene
 		GameObject root = Node("UI2DRoot");
 		Add<Camera>("Camera", root).gameObject.AddComponent<UICamera>();
 		Add<UserManager>("UserManager");
+		Add<MusicManager>("MusicManager");
 		Add<DailyBonusManager>("DailyBonusManager");
 		LimitTimeProductManager offer = Add<LimitTimeProductManager>("LimitTimeProductManager");
 		offer.iconObj = Node("offerIcon");
@@ -49,6 +50,7 @@ public class StartTests : TestScene
 		spin.freeSprite = Add<UISprite>("spinFree");
 		MessageWindow windows = Add<MessageWindow>("MessageWindow");
 		GameObject[] prompts = { windows.dailyBonusWindow = Closed("daily"), windows.limitOfferWindow = Closed("offer"), windows.miikWindow = Closed("miik") };
+		JMAboutButton about = Add<JMAboutButton>("JMAboutButton", windows.settingWindow = Node("settings"));
 		Add<FacebookLeaderboardPannel>("FacebookLeaderboardPannel");
 		Add<PlayGameButton>("PlayGameButton").heartSprite = Add<UISprite>("heart");
 		MainView main = Add<MainView>("_mainView", root);
@@ -95,7 +97,8 @@ public class StartTests : TestScene
 		Assert.Equal(1, prompts.Count(p => p.active));
 		Assert.Equal(stage1.transform.position + new Vector3(-78f, -2f, -1f), player._playerObj.transform.position);
 
-		ui.ShowView(UIManager.VIEW_ABOUT);
+		about.gameObject.SendMessage("OnClick");
+		Assert.False(windows.settingWindow.active);
 		Engine.Frames(125);
 		Assert.True(ui._aboutView.gameObject.active);
 		Assert.True(credits.transform.localPosition.y > 0f);

@@ -62,11 +62,14 @@ public class WindowsRewardsTests : TestScene
 	{
 		UnityEngine.Random.source = new System.Random(1);
 		PlayerPrefs.SetInt("DiamondsRecord", 10);
-		Ui();
+		DaysAgo("DailyBonusTimeRecord", 0);
+		UIManager ui = Ui();
 		SpinButton b = Spin();
 		UILabel time = Add<UILabel>("time");
 		time.gameObject.AddComponent<SpinWindowTimeLabel>();
 		Engine.Frames(2);
+		ui.CheckUserNotify();
+		Assert.True(w.miikWindow.active);
 		Click(b);
 		Click(b);
 		for (int i = 0; i < 1000 && b.Speeding; i++) Engine.Frame();
@@ -76,6 +79,14 @@ public class WindowsRewardsTests : TestScene
 		Assert.StartsWith("11:59:5", time.text);
 		Click(b);
 		Assert.Equal(6, Get("Diamonds"));
+		foreach (GameObject window in new[] { w.bonusFlashWindow, w.miikWindow })
+		{
+			UIButtonMessage close = Add<UIButtonMessage>("closeButton", window);
+			close.target = w.gameObject;
+			close.functionName = window == w.miikWindow ? "CloseMiikWindow" : "CloseBonusFlashWindow";
+			Click(close);
+			Assert.False(window.active);
+		}
 	}
 
 	[Theory]
@@ -111,7 +122,7 @@ public class WindowsRewardsTests : TestScene
 		Assert.True(w.limitOfferWindow.active);
 		Assert.Equal("17 300 2 2 1 1 2", string.Join(" ", Array.ConvertAll(w.limitOfferLabels, l => l.text)));
 		Assert.StartsWith("07:59:5", w.limitOfferTimeLabel.text);
-		w.limitOfferWindow.active = false;
+		w.CloseLimitOfferWindow();
 		ui.CheckUserNotify();
 		Assert.False(w.limitOfferWindow.active);
 	}
