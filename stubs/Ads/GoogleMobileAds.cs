@@ -20,16 +20,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize SmartBanner = new AdSize(0, 0);
-
-		public AdSize(int width, int height)
-		{
-			Width = width;
-			Height = height;
-		}
-
-		public int Width { get; private set; }
-		public int Height { get; private set; }
+		public static readonly AdSize SmartBanner = new AdSize();
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs

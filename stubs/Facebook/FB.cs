@@ -20,7 +20,6 @@ public class FBResult
 public class FBAppRequest
 {
 	public string Id;
-	public string FromId;
 	public string FromName;
 	public string Message;
 }
@@ -135,11 +134,10 @@ public static class FB
 		Answer(callback, new FBResult(JsonSerializer.Serialize(answer), null, false));
 	}
 
-	public static FBAppRequest AddPendingRequest(string fromId, string fromName, string message)
+	public static FBAppRequest AddPendingRequest(string fromName, string message)
 	{
 		FBAppRequest request = new FBAppRequest();
 		request.Id = "req" + (s_nextRequestId++);
-		request.FromId = fromId;
 		request.FromName = fromName;
 		request.Message = message;
 		PendingRequests.Add(request);

@@ -1,4 +1,4 @@
-// Stand-in for the Parse SDK's ParseClient and ParseInitializeBehaviour (a game's server): holds the keys; the store is in this process.
+// Stand-in for the Parse SDK's ParseClient and ParseInitializeBehaviour (a game's server): holds the application id; the store is in this process.
 using System;
 using UnityEngine;
 
@@ -7,22 +7,19 @@ namespace Parse
 	public static class ParseClient
 	{
 		public static string ApplicationId { get; private set; }
-		public static string DotnetKey { get; private set; }
 
 		public static void Initialize(string applicationId, string dotnetKey)
 		{
 			ApplicationId = applicationId;
-			DotnetKey = dotnetKey;
 			Console.WriteLine("[Parse] initialized, applicationID=" + applicationId);
 		}
 
 		/// <summary>
-		/// For tests: forgets the keys, empties the store and restarts object ids.
+		/// For tests: forgets the application id, empties the store and restarts object ids.
 		/// </summary>
 		public static void Reset()
 		{
 			ApplicationId = null;
-			DotnetKey = null;
 			ParseObject.ClearStore();
 		}
 	}

@@ -76,7 +76,7 @@ namespace Parse
 			List<ParseObject> found = ParseObject.Select(m_className, Matches);
 			if (found.Count == 0 || m_limit == 0)
 			{
-				return Task.FromException<T>(new InvalidOperationException("No results matched the query."));
+				return Task.FromException<T>(new InvalidOperationException("the query found no object"));
 			}
 			return Task.FromResult((T)found[0]);
 		}

@@ -19,11 +19,6 @@ namespace PureMVC.Patterns
 		public string Name { get { return m_name; } }
 		public object Body { get; set; }
 		public string Type { get; set; }
-
-		public override string ToString()
-		{
-			return "Notification Name: " + m_name + " Body: " + (Body == null ? "null" : Body.ToString()) + " Type: " + (Type == null ? "null" : Type);
-		}
 	}
 
 	public class Facade : IFacade

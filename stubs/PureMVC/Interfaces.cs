@@ -8,7 +8,6 @@ namespace PureMVC.Interfaces
 		string Name { get; }
 		object Body { get; set; }
 		string Type { get; set; }
-		string ToString();
 	}
 
 	public interface INotifier

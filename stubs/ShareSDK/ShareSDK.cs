@@ -6,36 +6,28 @@ namespace cn.sharesdk.unity3d
 {
 	public enum PlatformType
 	{
-		SinaWeibo = 1,
-		QZone = 6,
-		WeChatSession = 22,
-		WeChatTimeline = 23,
-		QQ = 24,
-		Any = 99
+		SinaWeibo,
+		QZone,
+		WeChatSession,
+		WeChatTimeline,
+		QQ,
+		Any
 	}
 
 	public enum ResponseState
 	{
-		Begin = 0,
-		Success = 1,
-		Fail = 2,
-		Cancel = 3
+		Success,
+		Fail
 	}
 
 	public enum ContentType
 	{
-		Auto = 0,
-		Text = 1,
 		Image = 2
 	}
 
 	public enum MenuArrowDirection
 	{
-		Up = 1,
-		Down = 2,
-		Left = 4,
-		Right = 8,
-		Any = 15
+		Up
 	}
 
 	public delegate void ShareResultEvent(ResponseState state, PlatformType type, Hashtable shareInfo, Hashtable error, bool end);

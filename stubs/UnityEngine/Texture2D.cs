@@ -37,10 +37,6 @@ namespace UnityEngine
 			_pixels[y * width + x] = c;
 		}
 
-		public void Apply()
-		{
-		}
-
 		public byte[] EncodeToPNG()
 		{
 			PngBuilder builder = PngBuilder.Create(width, height, true);
@@ -93,12 +89,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
 	}
 

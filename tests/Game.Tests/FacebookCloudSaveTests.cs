@@ -56,8 +56,8 @@ public class FacebookCloudSaveTests : TestScene
 			invite.gameObject.AddComponent(typeof(JMFacebookInviteButton));
 			Engine.Frame();
 			Assert.Equal("FacebookConnectRewardButton", invite.spriteName);
-			FB.AddPendingRequest("f2", "Bob", "A life for you");
-			FB.AddPendingRequest("f3", "Cid", "Help me");
+			FB.AddPendingRequest("Bob", "A life for you");
+			FB.AddPendingRequest("Cid", "Help me");
 
 			invite.gameObject.SendMessage("OnClick");
 
