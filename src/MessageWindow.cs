@@ -62,7 +62,6 @@ public class MessageWindow : MonoBehaviour {
 	public int Type
 	{
 		get { return _type; }
-		set { _type = value; }
 	}
 
 	/// <summary>
