@@ -15,6 +15,7 @@ public abstract class TestScene : IDisposable
 {
 	protected TestScene()
 	{
+		Environment.SetEnvironmentVariable("PLAYER_PREFS_FILE", null);
 		Engine.Clear();
 		PlayerPrefs.DeleteAll();
 	}
