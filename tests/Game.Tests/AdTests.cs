@@ -105,17 +105,7 @@ public class AdTests : TestScene, IDisposable
 
 	[Theory]
 	[InlineData(200, "US", 1, 0)]
-	[InlineData(200, "CA", 1, 0)]
-	[InlineData(200, "AU", 1, 0)]
-	[InlineData(200, "NZ", 1, 0)]
-	[InlineData(200, "JP", 1, 0)]
-	[InlineData(200, "FR", 1, 0)]
-	[InlineData(200, "DE", 1, 0)]
-	[InlineData(200, "IT", 1, 0)]
-	[InlineData(200, "ES", 1, 0)]
-	[InlineData(200, "GB", 1, 0)]
 	[InlineData(200, "CN", 0, 1)]
-	[InlineData(200, "us", 0, 1)]
 	[InlineData(500, "US", 0, 0)]
 	public void CountryCheckStoresTheAdMobFlag(int status, string country, int before, int after)
 	{

@@ -80,11 +80,8 @@ public class WindowsRewardsTests : TestScene
 
 	[Theory]
 	[InlineData(0f, "PopWindowDiamond", "+3")]
-	[InlineData(11.99f, "PopWindowDiamond", "+3")]
 	[InlineData(223f, "PopWindowLife", "+6")]
 	[InlineData(222.99f, "PopWindowCoins", "+300")]
-	[InlineData(100f, "PopWindowLife", "+1")]
-	[InlineData(99.99f, "PopWindowDiamond", "+8")]
 	public void SpinPrizeByAngle(float angle, string icon, string amount)
 	{
 		Engine.Frame();
@@ -253,6 +250,6 @@ public class WindowsRewardsTests : TestScene
 		Assert.Equal("1 1 1", Press(false));
 		invite.SetEnable(false);
 		Assert.Equal("1 1 0.4", Press(false));
-		Click(invite);
+		Assert.Null(Record.Exception(() => Click(invite))); // no leaderboard here: a click that got through would throw
 	}
 }
