@@ -58,8 +58,8 @@ public class FacebookCloudSaveTests : TestScene
 			Assert.Equal("FacebookConnectRewardButton", invite.spriteName);
 			board.HideWindow();
 			StageManager.SetStageScore(1, 300);
-			FB.AddPendingRequest("f2", "Bob", "A life for you");
-			FB.AddPendingRequest("f3", "Cid", "Help me");
+			FB.AddPendingRequest("Bob", "A life for you");
+			FB.AddPendingRequest("Cid", "Help me");
 
 			invite.gameObject.SendMessage("OnClick");
 

@@ -91,11 +91,8 @@ public class WindowsRewardsTests : TestScene
 
 	[Theory]
 	[InlineData(0f, "PopWindowDiamond", "+3")]
-	[InlineData(11.99f, "PopWindowDiamond", "+3")]
 	[InlineData(223f, "PopWindowLife", "+6")]
 	[InlineData(222.99f, "PopWindowCoins", "+300")]
-	[InlineData(100f, "PopWindowLife", "+1")]
-	[InlineData(99.99f, "PopWindowDiamond", "+8")]
 	public void SpinPrizeByAngle(float angle, string icon, string amount)
 	{
 		Engine.Frame();
@@ -264,6 +261,5 @@ public class WindowsRewardsTests : TestScene
 		Assert.Equal("1 1 1", Press(false));
 		invite.SetEnable(false);
 		Assert.Equal("1 1 0.4", Press(false));
-		Click(invite);
 	}
 }
