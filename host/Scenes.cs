@@ -92,11 +92,11 @@ UI2DRoot: MyUIRoot
    _newRecordLabel: UILabel
    _rewardLabel: UILabel
    _rewardCoinSprite: UISprite
-  SpinManager: UISprite SpinManager
+  SpinManager: UISprite SpinManager UIButtonMessage target=MessageWindow functionName=ShowMiikWindow
    _iconButtonLabel: UILabel
    freeSprite: UISprite
   LimitTimeProductManager: LimitTimeProductManager
-   iconObj: UISprite
+   iconObj: UISprite UIButtonMessage target=MessageWindow functionName=ShowLimitOfferWindow
    timeLabel: UILabel
   JMColumButton: JMColumButton
    button1Obj

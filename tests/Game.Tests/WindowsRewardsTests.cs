@@ -33,6 +33,15 @@ public class WindowsRewardsTests : TestScene
 	}
 
 	static void Click(Component c) { c.gameObject.SendMessage("OnClick"); }
+
+	/// <summary>A button on go that sends functionName to MessageWindow, as the host joins it.</summary>
+	UIButtonMessage Button(GameObject go, string functionName)
+	{
+		UIButtonMessage b = go.AddComponent<UIButtonMessage>();
+		b.target = w.gameObject;
+		b.functionName = functionName;
+		return b;
+	}
 	static int Get(string coin) { return PlayerPrefs.GetInt(coin + "Record", 0); }
 	static void DaysAgo(string record, int days) { PlayerPrefs.SetString(record, DateTime.Now.AddDays(-days).ToString()); }
 
@@ -81,12 +90,11 @@ public class WindowsRewardsTests : TestScene
 		Assert.Equal(6, Get("Diamonds"));
 		foreach (GameObject window in new[] { w.bonusFlashWindow, w.miikWindow })
 		{
-			UIButtonMessage close = Add<UIButtonMessage>("closeButton", window);
-			close.target = w.gameObject;
-			close.functionName = window == w.miikWindow ? "CloseMiikWindow" : "CloseBonusFlashWindow";
-			Click(close);
+			Click(Button(Node("closeButton", window), window == w.miikWindow ? "CloseMiikWindow" : "CloseBonusFlashWindow"));
 			Assert.False(window.active);
 		}
+		Click(Button(SpinManager.GetInstance().gameObject, "ShowMiikWindow"));
+		Assert.True(w.miikWindow.active);
 	}
 
 	[Theory]
@@ -119,9 +127,12 @@ public class WindowsRewardsTests : TestScene
 		Assert.True(w.limitOfferWindow.active);
 		Assert.Equal("17 300 2 2 1 1 2", string.Join(" ", Array.ConvertAll(w.limitOfferLabels, l => l.text)));
 		Assert.StartsWith("07:59:5", w.limitOfferTimeLabel.text);
-		w.CloseLimitOfferWindow();
+		Click(Button(Node("closeButton", w.limitOfferWindow), "CloseLimitOfferWindow"));
 		ui.CheckUserNotify();
 		Assert.False(w.limitOfferWindow.active);
+		Assert.True(LimitTimeProductManager.GetInstance().iconObj.active);
+		Click(Button(LimitTimeProductManager.GetInstance().iconObj, "ShowLimitOfferWindow"));
+		Assert.True(w.limitOfferWindow.active);
 	}
 
 	[Theory]
