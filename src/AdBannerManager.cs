@@ -170,6 +170,7 @@ public class AdBannerManager : MonoBehaviour
             PlayerPrefs.SetInt(RECORD_NAME_ADMOB, adAdmobFlag);
             PlayerPrefs.Save();            
         }
+        wwwData.Dispose();
     }
     
 
@@ -232,12 +233,16 @@ public class AdBannerManager : MonoBehaviour
 
     /// <summary>
     /// Shows only an existing banner. If none was created in Start, none appears until the next
-    /// launch.
+    /// launch. The interstitials are cached here when Start left them out.
     /// </summary>
     public void EnableAd() {
         adDisabled = 0;
         PlayerPrefs.SetInt(RECORD_NAME, adDisabled);
         PlayerPrefs.Save();
+
+        if (interstitial == null) {
+            InterstitialADInit();
+        }
 
         // 顯示廣告
         if (useriAD) {
@@ -256,8 +261,8 @@ public class AdBannerManager : MonoBehaviour
         if (IsAdDisabled() == false) {
             Debug.Log(MY_AD_LOG + "  @@@@@@@@@@@@@@@@@@@@@@@@@@@@  Start  call CBBinding init");
             
-            // Both networks are cached only when ads are enabled at start. Otherwise interstitial
-            // is never created here.
+            // Both networks are cached here only when ads are enabled at start. Otherwise EnableAd
+            // calls this again later.
             CBExternal.cacheInterstitial(CBLocation.Default);
             RequestInterstitial();
         }

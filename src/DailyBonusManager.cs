@@ -32,7 +32,7 @@ public class DailyBonusManager : MonoBehaviour {
 	private bool ClaimedToday()
 	{
 		string claimTime = PlayerPrefs.GetString(DAILY_BONUS_TIME_RECORD, string.Empty);
-		return !claimTime.Equals(string.Empty) && System.DateTime.Parse(claimTime).Date == System.DateTime.Now.Date;
+		return !claimTime.Equals(string.Empty) && System.DateTime.Parse(claimTime, System.Globalization.CultureInfo.InvariantCulture).Date == System.DateTime.Now.Date;
 	}
 
 	public BONUS_STATUS GetBonusItemStatus(int day)
@@ -63,7 +63,7 @@ public class DailyBonusManager : MonoBehaviour {
 		if (GetBonusItemStatus(day) != BONUS_STATUS.CLAIMABLE)
 			return;
 		PlayerPrefs.SetInt(DAILY_BONUS_DAY_RECORD, day);
-		PlayerPrefs.SetString(DAILY_BONUS_TIME_RECORD, System.DateTime.Now.ToString());
+		PlayerPrefs.SetString(DAILY_BONUS_TIME_RECORD, System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 		UserManager.GetInstance().AddCorns(100 * day);
 		MessageWindow.GetInstance().ShowBonusFlashWindow(1, 100 * day, false);

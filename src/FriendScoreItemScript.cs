@@ -70,9 +70,8 @@ public class FriendScoreItemScript : MonoBehaviour {
 		if(_moving)
 		{
 			moveIndex++;
-			// 13 steps of 20 units rise 260, overshooting the 240 offset; the frame after, it
-			// snaps back to targetPos.
-			if(moveIndex>MOVE_FRAMES+1)
+			// 12 steps of 20 units rise the 240 offset; the frame after, it is set to targetPos.
+			if(moveIndex>MOVE_FRAMES)
 			{
 				_moving=false;
 				transform.localPosition=targetPos;

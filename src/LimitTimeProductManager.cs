@@ -45,9 +45,8 @@ public class LimitTimeProductManager : MonoBehaviour {
 			offerStartTime = new System.DateTime(2000, 1, 1);
 		}
 		else {
-			// Parses the string written by DateTime.ToString, so the saved value depends on the
-			// culture in use at save and load.
-			offerStartTime = System.DateTime.Parse(savedOfferTime);
+			// Parses the string written by DateTime.ToString, both in the invariant culture.
+			offerStartTime = System.DateTime.Parse(savedOfferTime, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		offerIndex =  PlayerPrefs.GetInt(LIMIT_OFFER_RECORD_TYPE, 1);
@@ -63,7 +62,7 @@ public class LimitTimeProductManager : MonoBehaviour {
 		
 		offerIndex = iii;
 		
-		PlayerPrefs.SetString(LIMIT_OFFER_RECORD_TIME, offerStartTime.ToString());
+		PlayerPrefs.SetString(LIMIT_OFFER_RECORD_TIME, offerStartTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(LIMIT_OFFER_RECORD_TYPE, offerIndex);
 		PlayerPrefs.Save();
 		
@@ -77,7 +76,7 @@ public class LimitTimeProductManager : MonoBehaviour {
 	{
 		offerStartTime =new System.DateTime(2000, 1, 1);
 		
-		PlayerPrefs.SetString(LIMIT_OFFER_RECORD_TIME, offerStartTime.ToString());
+		PlayerPrefs.SetString(LIMIT_OFFER_RECORD_TIME, offerStartTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(LIMIT_OFFER_RECORD_TYPE, offerIndex);
 		PlayerPrefs.Save();
 		

@@ -45,7 +45,7 @@ public class ParseConnection : MonoBehaviour
 	private bool _pendingScoresLoaded = false;
 	private bool _pendingSetParseObjectId = false;
 	private bool _checkFBIDExistFlag = false;
-	private bool _pendingUploadScoreToServer = false;
+	private volatile bool _pendingUploadScoreToServer = false;
     private bool _checkingIDFlag = false;
     private int _checkOperation = 0;
 
@@ -530,7 +530,7 @@ public class ParseConnection : MonoBehaviour
 		{
 			Debug.Log("ParseConnection  CheckIfUserIdRecordExist   entered  -------");
 			ParseQuery<ParseObject> query = ParseObject.GetQuery(PARSE_SCORE_TABLE_NAME)
-				.WhereEqualTo("userId", "TestUserId1");
+				.WhereEqualTo("userId", FB.UserId);
 			
 			query.FirstAsync().ContinueWith(t => {
                 _checkFBIDExistFlag = true;
@@ -600,7 +600,8 @@ public class ParseConnection : MonoBehaviour
         }
 
 		Debug.Log("ParseConnection  UploadRecordToServerById   enter");
-		if(!_checkFBIDExistFlag)
+		// Without a Facebook login there is no user id to look up; the record is kept by its object id.
+		if(!_checkFBIDExistFlag && FB.IsLoggedIn)
 		{
             _checkOperation = CHECK_OPERATION_UPLOAD;
 			CheckIfUserIdRecordExist();
@@ -624,7 +625,7 @@ public class ParseConnection : MonoBehaviour
 				
 				    ParseObject gameScore = new ParseObject(PARSE_SCORE_TABLE_NAME);
 				
-				    gameScore["userId"] = "TestUserId1";
+				    gameScore["userId"] = FB.UserId;
 				    gameScore["cash"] = UserManager.GetInstance().Diamonds.ToString();
 				    gameScore["coins"] = UserManager.GetInstance().Corns.ToString();
                     gameScore["level"] = StageManager.HighestStage.ToString();
@@ -675,7 +676,7 @@ public class ParseConnection : MonoBehaviour
                 {
                     ParseObject gameScore = new ParseObject(PARSE_SCORE_TABLE_NAME);
 
-                    gameScore["userId"] = "TestUserId1";
+                    gameScore["userId"] = FB.UserId;
                     gameScore["cash"] = UserManager.GetInstance().Diamonds.ToString();
                     gameScore["coins"] = UserManager.GetInstance().Corns.ToString();
                     if(_serverUserHighLevel < StageManager.HighestStage)
@@ -748,7 +749,7 @@ public class ParseConnection : MonoBehaviour
         }
 
 		Debug.Log("ParseConnection  RetrieveRecordById   enter");
-		if(!_checkFBIDExistFlag)
+		if(!_checkFBIDExistFlag && FB.IsLoggedIn)
 		{
             _checkOperation = CHECK_OPERATION_RETRIEVE;
             CheckIfUserIdRecordExist();

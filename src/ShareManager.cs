@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 using cn.sharesdk.unity3d;
 
 /// <summary>
@@ -9,7 +10,7 @@ using cn.sharesdk.unity3d;
 public class ShareManager : MonoBehaviour {
     /// <summary>
     /// The PlayerPrefs key for the last rewarding share. It is written with DateTime.ToString and
-    /// read with DateTime.Parse, both in the current culture.
+    /// read with DateTime.Parse, both in the invariant culture.
     /// </summary>
     public const string DAILY_SHARE_TIME_PREFIX = "DailyShareTimePrefix";
 
@@ -36,7 +37,7 @@ public class ShareManager : MonoBehaviour {
     public void ResetTimeRecord() {
         // A date far in the past, so the next Update treats the share as ready.
         shareTime = new DateTime(2000, 1, 1);
-        PlayerPrefs.SetString(DAILY_SHARE_TIME_PREFIX, shareTime.ToString());
+        PlayerPrefs.SetString(DAILY_SHARE_TIME_PREFIX, shareTime.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
     }
 
@@ -48,7 +49,7 @@ public class ShareManager : MonoBehaviour {
             shareTime = new DateTime(2000, 1, 1);
         }
         else {
-            shareTime = DateTime.Parse(share_time_string);
+            shareTime = DateTime.Parse(share_time_string, CultureInfo.InvariantCulture);
         }
     }
 
@@ -57,7 +58,7 @@ public class ShareManager : MonoBehaviour {
 
         // This is stored before the date check, so that check compares the value with itself.
         shareTime = now;
-        PlayerPrefs.SetString(DAILY_SHARE_TIME_PREFIX, shareTime.ToString());
+        PlayerPrefs.SetString(DAILY_SHARE_TIME_PREFIX, shareTime.ToString(CultureInfo.InvariantCulture));
         PlayerPrefs.Save();
 
         if (now.Year == shareTime.Year && now.Month == shareTime.Month && now.Day == shareTime.Day) {
@@ -216,9 +217,10 @@ public class ShareManager : MonoBehaviour {
         if (now.Year == shareTime.Year && now.Month == shareTime.Month && now.Day == shareTime.Day) {
             isShareReady = false;
             // Time left until local midnight. Example: at 22:15:40 this gives 1, 44 and 20.
-            nextTimeH = 23 - now.Hour;
-            nextTimeM = 59 - now.Minute;
-            nextTimeS = 60 - now.Second;
+            int secondsLeft = 86400 - (int)now.TimeOfDay.TotalSeconds;
+            nextTimeH = secondsLeft / 3600;
+            nextTimeM = secondsLeft / 60 % 60;
+            nextTimeS = secondsLeft % 60;
         }
         else {
             isShareReady = true;

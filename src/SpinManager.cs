@@ -44,7 +44,7 @@ public class SpinManager : MonoBehaviour {
 			lastSpinTime = new System.DateTime(2000, 1, 1);
 		}
 		else {
-			lastSpinTime = System.DateTime.Parse(lastSpinTimeString);
+			lastSpinTime = System.DateTime.Parse(lastSpinTimeString, System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 	
@@ -53,7 +53,7 @@ public class SpinManager : MonoBehaviour {
 		// Moving the time into the past makes a free spin ready again.
 		lastSpinTime = new System.DateTime(2000, 1, 1);
 		 
-		PlayerPrefs.SetString(LAST_SPIN_RECORD_NAME,  lastSpinTime.ToString());
+		PlayerPrefs.SetString(LAST_SPIN_RECORD_NAME,  lastSpinTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 	}
 	
@@ -62,7 +62,7 @@ public class SpinManager : MonoBehaviour {
 		
 		lastSpinTime = System.DateTime.Now;
 		
-		PlayerPrefs.SetString(LAST_SPIN_RECORD_NAME, lastSpinTime.ToString());
+		PlayerPrefs.SetString(LAST_SPIN_RECORD_NAME, lastSpinTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		
 		PlayerPrefs.Save();
 		

@@ -260,6 +260,7 @@ public class UIManager : MonoBehaviour
                 break;
 			case VIEW_BOOST:
 				_boostView.gameObject.active = true;
+				_boostView.transform.localPosition = new Vector3(0f, _vp, 0f);
 				break;
 			case VIEW_CHAPTER:
 				_chapterView.gameObject.active = true;

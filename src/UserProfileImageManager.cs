@@ -91,9 +91,10 @@ public class UserProfileImageManager : MonoBehaviour {
 
         Debug.Log("RequestProfileByURLCo  www error == " + www.error);
 
-        if (www.texture != null)
+        Texture2D texture = new Texture2D(2, 2);
+        if (www.error == null && texture.LoadImage(www.bytes))
         {
-            SaveProfile("me", www.texture);
+            SaveProfile("me", texture);
 
             FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded();
 
@@ -117,9 +118,10 @@ public class UserProfileImageManager : MonoBehaviour {
 		
 		Debug.Log("RequestProfileByURLCo  www error == " + www.error);
 		
-		if (www.texture != null)
+		Texture2D texture = new Texture2D(2, 2);
+		if (www.error == null && texture.LoadImage(www.bytes))
 		{
-			SaveProfile(fname, www.texture);
+			SaveProfile(fname, texture);
 
             FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded();
 

@@ -68,8 +68,8 @@ public class AdTests : TestScene, IDisposable
 	[Fact]
 	public void InterstitialsRotateOneAtATimeAndRecache()
 	{
-		PlayerPrefs.SetInt("AdDisabled", 0);
 		AdBannerManager ads = Launch();
+		ads.EnableAd();
 		foreach (string net in new[] { "Chartboost", "Unity", "AdMob", "Chartboost", "Unity", "AdMob" })
 		{
 			Take();

@@ -124,13 +124,16 @@ public class FacebookCloudSaveTests : TestScene
 	public void UploadWaitsThreeMinutesAndRetrieveNeverUploads(int minutesAgo, bool retrieve, string cash)
 	{
 		ParseObject record = new ParseObject(TABLE);
-		record["userId"] = "TestUserId1";
+		record["userId"] = "f1";
 		record["cash"] = "1";
 		record["level"] = "9";
 		record["maxLife"] = "3";
 		record.SaveAsync().Wait();
 		PlayerPrefs.SetString("ParseLastUpdateDatetimeRecord", DateTime.Now.AddMinutes(-minutesAgo).ToString());
 		ParseConnection parse = CloudScene();
+		string user = Env("FB_USER", "f1:Ann");
+		FB.Login("", r => { });
+		Env("FB_USER", user);
 
 		if (retrieve)
 			parse.RetrieveRecordById();

@@ -77,6 +77,7 @@ public class StartTests : TestScene
 		ui._cameraMask = Add<UISprite>("mask", root).gameObject;
 		ui._splashView = Node("splash", root);
 		ui._aboutView = Add<UIPanel>("about", root);
+		ui._boostView = Add<UIPanel>("boost", root);
 		GameObject credits = Add<UIPanel>("credits", ui._aboutView.gameObject).gameObject;
 		Add<AutoScrollLabel>("creditsLabel", credits);
 		Add<StoreBackButton>("StoreBackButton", ui._splashView);
@@ -107,6 +108,10 @@ public class StartTests : TestScene
 		Assert.Equal(UIManager.VIEW_MAIN, ui.CurrentView());
 		Assert.True(main.gameObject.activeInHierarchy);
 		Assert.False(ui._aboutView.gameObject.active);
+
+		ui.ShowView(UIManager.VIEW_BOOST);
+		Engine.Frames(65);
+		Assert.Equal(Vector3.zero, ui._boostView.transform.localPosition);
 	}
 
 	static void Logo()
