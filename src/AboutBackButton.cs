@@ -4,7 +4,6 @@ public class AboutBackButton : MonoBehaviour {
 
 	void OnClick()
 	{
-		// View 1 is the screen this button goes back to.
-		UIManager.GetInstance().ShowView(1);
+		UIManager.GetInstance().ShowView(UIManager.VIEW_MAIN);
 	}
 }

@@ -17,8 +17,7 @@ public class AdBannerManager : MonoBehaviour
 
 
     /// <summary>
-    /// Measured in the 640-wide frame. Awake compares against the literal 100 instead, so both must
-    /// change together.
+    /// Measured in the 640-wide frame.
     /// </summary>
     public const int DEFINE_BANNER_HEIGHT = 100;
 
@@ -79,7 +78,7 @@ public class AdBannerManager : MonoBehaviour
         // 1080x1920 that is (1137.8 - 960) / 2 = 88.9, so no banner. For 1125x2436 it is (1385.8 -
         // 960) / 2 = 212.9, so the banner is used. This overwrites the userAdmob value set from
         // the stored flag above.
-        if (((Screen.height*640.0f/Screen.width) - 960.0f)/2 >= 100) {
+        if (((Screen.height*640.0f/Screen.width) - 960.0f)/2 >= DEFINE_BANNER_HEIGHT) {
             userAdmob = true;
         } else {
             userAdmob = false;
@@ -87,7 +86,7 @@ public class AdBannerManager : MonoBehaviour
 
 
         // Ads count as disabled until EnableAd stores 0.
-        adDisabled = PlayerPrefs.GetInt(RECORD_NAME, 1);
+        adDisabled = PlayerPrefs.GetInt(RECORD_NAME, DEFAULT_DISABLE_AD_FLAG);
         // A missing key reads as 0. Becomes 1 only after Chartboost has shown an interstitial.
         interstitialCachedOnce = PlayerPrefs.GetInt(INTERSTITIAL_CACHED_ONCE);
 
@@ -108,7 +107,7 @@ public class AdBannerManager : MonoBehaviour
         _instance = this;
 
         Debug.Log(MY_AD_LOG + "  Start enter *****  userAdmob=" + userAdmob);
-        adDisabled = PlayerPrefs.GetInt(RECORD_NAME, 1);
+        adDisabled = PlayerPrefs.GetInt(RECORD_NAME, DEFAULT_DISABLE_AD_FLAG);
         
         InterstitialADInit();        
         
@@ -177,7 +176,7 @@ public class AdBannerManager : MonoBehaviour
     // check if reach banner height threshold
     public static bool WillDisplayAD() {
         // 是否關閉廣告
-        int adDisabled = PlayerPrefs.GetInt(RECORD_NAME, 1);
+        int adDisabled = PlayerPrefs.GetInt(RECORD_NAME, DEFAULT_DISABLE_AD_FLAG);
         if (adDisabled == 1) {
             return false;
         }
@@ -207,7 +206,7 @@ public class AdBannerManager : MonoBehaviour
     /// </summary>
     public static bool IsAdDisabled() {
         int iFlag = 0;
-        iFlag = PlayerPrefs.GetInt(RECORD_NAME, 1);
+        iFlag = PlayerPrefs.GetInt(RECORD_NAME, DEFAULT_DISABLE_AD_FLAG);
         
         if (iFlag == 1) {
             return true;
@@ -370,7 +369,7 @@ public class AdBannerManager : MonoBehaviour
                     break;
 
                 // Chartboost ADs is shown.
-                case 1: 
+                case INTERSTITIAL_TYPE_CB: 
                     Debug.Log(MY_AD_LOG + "  MMMMMMMMMMM  start cache CB and unity and Admob"); 
                     
                     if (CBExternal.hasInterstitial(CBLocation.Default) == false) {
@@ -392,7 +391,7 @@ public class AdBannerManager : MonoBehaviour
                     break;
 
                 // Upsight (unity) ADs is shown.
-                case 2: 
+                case INTERSTITIAL_TYPE_UPSIGHT: 
                     Debug.Log(MY_AD_LOG + "MMMMMMMMMMM  start cache CB and Admob");  
                         
                     if (CBExternal.hasInterstitial(CBLocation.Default) == false) {
@@ -406,7 +405,7 @@ public class AdBannerManager : MonoBehaviour
                     break;
 
                 // Admob ADs is shown.
-                case 3: 
+                case INTERSTITIAL_TYPE_ADMOB: 
                     Debug.Log(MY_AD_LOG + "MMMMMMMMMMM  start cache CB and Upsight");  
  
                     if (CBExternal.hasInterstitial(CBLocation.Default) == false) {

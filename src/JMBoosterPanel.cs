@@ -26,7 +26,7 @@ public class JMBoosterPanel : MonoBehaviour
 	/// </summary>
 	public void UpdateAllBoosterStatus()
 	{
-		if (UserManager.GetInstance().Stage >= 3)
+		if (UserManager.GetInstance().Stage >= BOOSTER_1_UNLOCK_LEVEL)
 		{
 			this.boost1LockFlag = false;
 		}
@@ -34,7 +34,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost1LockFlag = true;
 		}
-		if (UserManager.GetInstance().Stage >= 4)
+		if (UserManager.GetInstance().Stage >= BOOSTER_2_UNLOCK_LEVEL)
 		{
 			this.boost2LockFlag = false;
 		}
@@ -42,7 +42,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost2LockFlag = true;
 		}
-		if (UserManager.GetInstance().Stage >= 16)
+		if (UserManager.GetInstance().Stage >= BOOSTER_3_UNLOCK_LEVEL)
 		{
 			this.boost3LockFlag = false;
 		}
@@ -50,7 +50,7 @@ public class JMBoosterPanel : MonoBehaviour
 		{
 			this.boost3LockFlag = true;
 		}
-		if (UserManager.GetInstance().Stage >= 500)
+		if (UserManager.GetInstance().Stage >= BOOSTER_4_UNLOCK_LEVEL)
 		{
 			this.boost4LockFlag = false;
 		}

@@ -12,10 +12,10 @@ public class MessageOKButton : MonoBehaviour {
 		// Types 3, 4 and 7 only hide the window.
 		switch (MessageWindow.GetInstance().Type){
 			case 1:
-				UIManager.GetInstance().ShowView(2);
+				UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);
 				break;
 			case 2:
-				UIManager.GetInstance().ShowView(5);
+				UIManager.GetInstance().ShowView(UIManager.VIEW_STORE);
 				break;
 				
 			case 5:
