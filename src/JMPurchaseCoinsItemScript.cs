@@ -8,8 +8,7 @@ public class JMPurchaseCoinsItemScript : MonoBehaviour
 {
 	private void Start()
 	{
-		string text = base.transform.parent.name;
-		this.itemIndex = int.Parse(text.Substring(12));
+		this.itemIndex = int.Parse(base.transform.parent.name.Substring(12));
 		this.purchaseWindow = (base.transform.parent.parent.GetComponent(typeof(JMPurchaseWindow)) as JMPurchaseWindow);
 		this._sprite = (base.GetComponent(typeof(UISprite)) as UISprite);
 	}

@@ -34,10 +34,9 @@ public class JMRewardCoinsBullet : MonoBehaviour {
 			return;
 		// The panel looks for children named "coinsRBullet"; this one leaves it before paying, as
 		// the destroy only happens at the end of the frame.
-		StagePassPanel panel = StagePassPanel.GetInstance();
 		transform.parent = null;
 		UserManager.GetInstance().AddCorns(1);
-		panel.AddRewardCoins(1);
+		StagePassPanel.GetInstance().AddRewardCoins(1);
 		Destroy(gameObject);
 	}
 }

@@ -21,11 +21,9 @@ public class StageVectorClickScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		string s = gameObject.name;
-		
 		// The object name must be a 5-character prefix followed by the stage number, for example
 		// "stage12" gives 12. Any other form makes int.Parse throw.
-		_stage = int.Parse(s.Substring(5));
+		_stage = int.Parse(gameObject.name.Substring(5));
 		
 		
 		_label = (UILabel)transform.FindChild("stageLabel").GetComponent(typeof(UILabel));
@@ -83,10 +81,8 @@ public class StageVectorClickScript : MonoBehaviour {
 	/// </summary>
 	public void UpdateStatus()
 	{
-        bool lk = StageManager.StageLocked(_stage);
-        int st = StageManager.StageStars(_stage);
-        _locked = lk;
-        _stars = st;
+        _locked = StageManager.StageLocked(_stage);
+        _stars = StageManager.StageStars(_stage);
 
 		if(_locked)
 		{
