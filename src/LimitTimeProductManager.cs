@@ -56,11 +56,11 @@ public class LimitTimeProductManager : MonoBehaviour {
 	/// Starts the offer now with the given index and saves both values right away so the offer
 	/// survives a restart.
 	/// </summary>
-	public void EnalbeOfferWithIndex(int iii)
+	public void EnalbeOfferWithIndex(int index)
 	{
 		offerStartTime = System.DateTime.Now;
 		
-		offerIndex = iii;
+		offerIndex = index;
 		
 		PlayerPrefs.SetString(LIMIT_OFFER_RECORD_TIME, offerStartTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(LIMIT_OFFER_RECORD_TYPE, offerIndex);
