@@ -11,13 +11,13 @@ public class IAPConnection : MonoBehaviour {
 	private const string DIAMOND_PACK_PRODUCT = "DiamondPack";
 
 	/// <summary>
-	/// No line names the 1-yuan package's contents: it gives these diamonds.
+	/// The diamonds the 1-yuan package gives.
 	/// </summary>
 	private const int ONE_YUAN_PACKAGE_DIAMONDS = 10;
 
 	/// <summary>
-	/// No line names the diamond packs' contents: pack i gives entry i - 1, the diamond amounts the
-	/// coin shop's tiles take.
+	/// The diamonds of the packs: pack i gives entry i - 1, the diamond amounts the coin shop's tiles
+	/// take.
 	/// </summary>
 	private static readonly int[] DIAMOND_PACK_DIAMONDS = { 500, 300, 100, 50, 25, 10 };
 

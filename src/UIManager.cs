@@ -3,13 +3,11 @@ using UnityEngine;
 /// <summary>
 /// UIManager 
 /// Management UI View switch
+/// Switches screens behind a black fade. ShowView fades the mask to black, then ShowViewEx
+/// swaps the views and fades back in.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
-    /// <summary>
-    /// Switches screens behind a black fade. ShowView fades the mask to black, then ShowViewEx
-    /// swaps the views and fades back in.
-    /// </summary>
     private bool newGameFlag = true;
 
     public const int VIEW_MAIN     = 1;
@@ -62,9 +60,6 @@ public class UIManager : MonoBehaviour
     private UICamera _uiCamera;
 	
 	private bool _tweenToNextStageFlag = false;
-	/// <summary>
-	/// Parked views go to multiples of 1136 so they sit off the visible screen even while active.
-	/// </summary>
 	private int launchCheckDailyBonus;
     // Use this for initialization
     void Start()
@@ -111,7 +106,8 @@ public class UIManager : MonoBehaviour
 
 	/// <summary>
 	/// Deactivates and parks every view. _mainView stays active here; only its map background
-	/// objects are turned off.
+	/// objects are turned off. Parked views go to multiples of 1136 so they sit off the visible
+	/// screen even while active.
 	/// </summary>
 	private void HideAllViews()
 	{
