@@ -91,8 +91,6 @@ public class StageVectorClickScript : MonoBehaviour {
 		}
 		else
 		{
-			_stars = StageManager.StageStars(_stage);
-			
 			_sprite.spriteName = "StageVectorStageOn";
 			_label.alpha = 1f;
 			switch(_stars)
